@@ -82,6 +82,7 @@ namespace EVVABEX
                 {
                     // show error message
                     MessageBox.Show("Unable to lookup warranty.\nReason: " + Vendor + " not yet supported.", "Unsupported vendor error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    mainDisplay.Show();
                 }
             }
             catch { }

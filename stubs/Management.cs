@@ -1,0 +1,72 @@
+// stand-in for windows' wmi (System.Management), which mono lacks: it answers
+// "SELECT Property FROM Class" from a text file of Class.Property=Value lines,
+// named by WMI_DATA, else stubs/wmi.txt
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+
+namespace System.Management
+{
+    public class ManagementObjectSearcher
+    {
+        private string Query;
+
+        public ManagementObjectSearcher(string query)
+        {
+            Query = query;
+        }
+
+        public IEnumerable<ManagementObject> Get()
+        {
+            // "SELECT Property FROM Class": the class is the fourth word
+            string Class = Query.Split(' ')[3] + ".";
+            Dictionary<string, string> Properties = new Dictionary<string, string>();
+            bool Found = false;
+            foreach (string Line in File.ReadAllLines(Environment.GetEnvironmentVariable("WMI_DATA") ?? "stubs/wmi.txt"))
+            {
+                int Separator = Line.IndexOf('=');
+                if (Line.StartsWith(Class) && Separator > 0)
+                {
+                    Found = true;
+                    Properties[Line.Substring(Class.Length, Separator - Class.Length)] = Line.Substring(Separator + 1);
+                }
+            }
+            // a class with no line has no instance
+            if (Found)
+            {
+                yield return new ManagementObject(Properties);
+            }
+        }
+    }
+
+    public class ManagementObject
+    {
+        private Dictionary<string, string> Properties;
+
+        public ManagementObject(Dictionary<string, string> properties)
+        {
+            Properties = properties;
+        }
+
+        public object this[string name]
+        {
+            get
+            {
+                string Value;
+                return Properties.TryGetValue(name, out Value) ? Value : null;
+            }
+        }
+    }
+
+    public static class ManagementDateTimeConverter
+    {
+        // dmtf time: yyyyMMddHHmmss.ffffff+UUU, UUU being minutes east of utc
+        public static DateTime ToDateTime(string dmtfDate)
+        {
+            DateTime Time = DateTime.ParseExact(dmtfDate.Substring(0, 21), "yyyyMMddHHmmss.ffffff", CultureInfo.InvariantCulture);
+            int Offset = int.Parse(dmtfDate.Substring(21), CultureInfo.InvariantCulture);
+            return DateTime.SpecifyKind(Time.AddMinutes(-Offset), DateTimeKind.Utc).ToLocalTime();
+        }
+    }
+}
