@@ -17,9 +17,9 @@ namespace EVVABEX.Tests
         // point the wmi stand-in at these lines, and set the product number
         private static void Wmi(string lines)
         {
-            string File = Path.GetTempFileName();
-            System.IO.File.WriteAllText(File, lines);
-            Environment.SetEnvironmentVariable("WMI_DATA", File);
+            string Data = Path.GetTempFileName();
+            File.WriteAllText(Data, lines);
+            Environment.SetEnvironmentVariable("WMI_DATA", Data);
             Registry.SetValue(@"HKEY_LOCAL_MACHINE\HARDWARE\DESCRIPTION\System\BIOS", "SystemSKU", "PN456");
         }
 
