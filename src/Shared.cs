@@ -246,13 +246,20 @@ namespace EVVABEX
             {
                 // The names are joined straight into the WQL text, so they must be valid class and
                 // property names.
-                ManagementObjectSearcher Searcher = new ManagementObjectSearcher("SELECT " + requestedDetail + " FROM " + detailLocation);
-                foreach (ManagementObject Object in Searcher.Get())
+                // the searcher, its results and the object are released when done
+                using (ManagementObjectSearcher Searcher = new ManagementObjectSearcher("SELECT " + requestedDetail + " FROM " + detailLocation))
+                using (ManagementObjectCollection Results = Searcher.Get())
                 {
-                    // Only the first instance is read. A null property throws on ToString and
-                    // leaves the result empty.
-                    Record = Object[requestedDetail].ToString();
-                    break;
+                    foreach (ManagementObject Object in Results)
+                    {
+                        // Only the first instance is read. A null property throws on ToString and
+                        // leaves the result empty.
+                        using (Object)
+                        {
+                            Record = Object[requestedDetail].ToString();
+                        }
+                        break;
+                    }
                 }
             }
             catch { }

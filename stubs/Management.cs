@@ -8,7 +8,7 @@ using System.IO;
 
 namespace System.Management
 {
-    public class ManagementObjectSearcher
+    public class ManagementObjectSearcher : IDisposable
     {
         private string Query;
 
@@ -17,7 +17,17 @@ namespace System.Management
             Query = query;
         }
 
-        public IEnumerable<ManagementObject> Get()
+        public ManagementObjectCollection Get()
+        {
+            return new ManagementObjectCollection(Instances());
+        }
+
+        // the file holds nothing to release
+        public void Dispose()
+        {
+        }
+
+        private IEnumerable<ManagementObject> Instances()
         {
             // "SELECT Property FROM Class": the class is the fourth word
             string Class = Query.Split(' ')[3] + ".";
@@ -40,7 +50,26 @@ namespace System.Management
         }
     }
 
-    public class ManagementObject
+    public class ManagementObjectCollection : IDisposable
+    {
+        private IEnumerable<ManagementObject> Objects;
+
+        public ManagementObjectCollection(IEnumerable<ManagementObject> objects)
+        {
+            Objects = objects;
+        }
+
+        public IEnumerator<ManagementObject> GetEnumerator()
+        {
+            return Objects.GetEnumerator();
+        }
+
+        public void Dispose()
+        {
+        }
+    }
+
+    public class ManagementObject : IDisposable
     {
         private Dictionary<string, string> Properties;
 
@@ -56,6 +85,10 @@ namespace System.Management
                 string Value;
                 return Properties.TryGetValue(name, out Value) ? Value : null;
             }
+        }
+
+        public void Dispose()
+        {
         }
     }
 
