@@ -217,8 +217,7 @@ namespace EVVABEX
                     string Time = Uptime.Substring(Uptime.Length - 8, 8);
                     // Cutting 9 characters drops ".hh:mm:ss" and leaves the day count:
                     // "3.04:05:06" gives "3", shown as "3 Days, 04:05:06".
-                    string DaysTemp = Uptime.Remove(Uptime.Length - 9, 9);
-                    string Days = DaysTemp + " Days, ";
+                    string Days = Uptime.Remove(Uptime.Length - 9, 9) + " Days, ";
                     Uptime = Days + Time;
                 }
             }
