@@ -106,7 +106,7 @@ namespace EVVABEX
             string Name = string.Empty;
             try
             {
-                Name = System.Environment.MachineName.ToString();
+                Name = System.Environment.MachineName;
             }
             catch { }
             return Name;
@@ -128,7 +128,7 @@ namespace EVVABEX
             string User = string.Empty;
             try
             {
-                User = System.Environment.UserName.ToString();
+                User = System.Environment.UserName;
             }
             catch { }
             return User;
